@@ -126,7 +126,7 @@ public class EasyARManager : MonoBehaviour
         {
             CaDevice.CameraDeviceType = CameraDeviceBaseBehaviour.DeviceType.Front;
             // 相机画面需要旋转90度处理，Android上使用180度，iOS上面使用90度
-            if (MyUtils.CurrentPlatform().Equals("IOS"))
+            if (GetCurrentPlatform.CurrentPlatform().Equals("IOS"))
             {
                 Engine.SetRotationOffset(Engine.RotationOffsetMode.Config90);
             }
@@ -137,7 +137,7 @@ public class EasyARManager : MonoBehaviour
             return;
         }
         CaDevice.CameraDeviceType = CameraDeviceBaseBehaviour.DeviceType.Default;
-        if (MyUtils.CurrentPlatform().Equals("IOS"))
+        if (GetCurrentPlatform.CurrentPlatform().Equals("IOS"))
         {
             Engine.SetRotationOffset(Engine.RotationOffsetMode.Config0);
         }

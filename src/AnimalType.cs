@@ -1,0 +1,9 @@
+public enum AnimalType
+{
+    None,
+    OceanAnim,
+    LandAnim,
+    SkyAnim,
+    InsectAnim,
+    DinosoursAnim
+}

@@ -1,0 +1,9 @@
+public enum CardTypes
+{
+    None,
+    Animals,
+    FootEats,
+    TextureInfo,
+    Scale,
+    GrowUpForm
+}

@@ -1,0 +1,7 @@
+public enum GuidType
+{
+    BtnOnClick,
+    FuncCards,
+    ClearOtherCards,
+    NoneCard
+}

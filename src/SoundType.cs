@@ -1,0 +1,12 @@
+/// <summary>
+/// The AudioManager channel a clip plays on.
+/// </summary>
+public enum SoundType
+{
+    PlaySound,
+    PlayOtherSound,
+    PlayBg,
+    PlayBgSub,
+    PlayOneShot,
+    PlayTip
+}
