@@ -23,25 +23,25 @@ namespace cc.selvirel.rtv.u3d
         /// <summary>The box recognised a card.</summary>
         public static void Track(string message)
         {
-            Send(_track, message);
+            if (_track != null) UnitySendMessage(_track[0], _track[1], message);
         }
 
         /// <summary>A key was pressed on the remote.</summary>
         public static void Key(string keyCode)
         {
-            Send(_key, keyCode);
+            if (_key != null) UnitySendMessage(_key[0], _key[1], keyCode);
         }
 
-        public static void Send(string[] callback, string message)
+        /// <summary>Calls a method of a scene object by name, as the Java side's UnitySendMessage.</summary>
+        public static void UnitySendMessage(string objectName, string methodName, string message)
         {
-            if (callback == null) return;
-            GameObject target = GameObject.Find(callback[0]);
+            GameObject target = GameObject.Find(objectName);
             if (target == null)
             {
-                Debug.Log("SendMessage: object " + callback[0] + " not found!");
+                Debug.Log("SendMessage: object " + objectName + " not found!");
                 return;
             }
-            target.SendMessage(callback[1], message);
+            target.SendMessage(methodName, message);
         }
     }
 }

@@ -141,7 +141,8 @@ namespace UnityEngine
 
         public static void PrintException(Exception e)
         {
-            string where = (e.StackTrace ?? string.Empty).Split('\n').FirstOrDefault() ?? string.Empty;
+            string[] frames = (e.StackTrace ?? string.Empty).Split('\n');
+            string where = frames.FirstOrDefault(f => !f.TrimStart().StartsWith("at System.")) ?? frames[0];
             Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + where.TrimEnd());
         }
 
