@@ -113,7 +113,7 @@ public static class Program
         if (!t.gameObject.activeSelf || t.name == "Model") return;
         path = path.Length == 0 ? t.name : path + "/" + t.name;
         Graphic graphic = t.GetComponent<Graphic>();
-        string shown = graphic is Text text ? "text \"" + text.text + "\""
+        string shown = graphic is Text text ? "text \"" + (text.text ?? string.Empty).Replace("\r", string.Empty).Replace("\n", " ").Trim() + "\""
             : graphic is RawImage raw ? "texture " + (raw.texture == null ? "none" : raw.texture.name)
             : graphic is Image image ? "sprite " + (image.sprite == null ? "none" : image.sprite.name)
             : null;

@@ -253,10 +253,9 @@ public class AnimalModel : MonoBehaviour
             _selfRot = false;
         }
         _isRotate = true;
-        // Chooses the shorter way round when the target is ahead. From 10 to 100 degrees the
-        // difference is 90, so it turns positive. From 10 to 300 the difference is 290, so it
-        // turns negative. When the target is behind, the turn is always negative, even if that is
-        // the longer way.
+        // Chooses the shorter way round. From 10 to 100 degrees the difference is 90, so it turns
+        // positive. From 10 to 300 the difference is 290, so it turns negative. From 300 to 10 the
+        // difference is -290, so it turns positive.
         if (_targetRot.y - transform.localEulerAngles.y > 0)
         {
             if (_targetRot.y - transform.localEulerAngles.y < 180)
@@ -268,9 +267,13 @@ public class AnimalModel : MonoBehaviour
                 _currRotateSpeed = -_rotateSpeed / 2;
             }
         }
-        else
+        else if (_targetRot.y - transform.localEulerAngles.y > -180)
         {
             _currRotateSpeed = -_rotateSpeed / 2;
+        }
+        else
+        {
+            _currRotateSpeed = _rotateSpeed / 2;
         }
     }
     /// <summary>

@@ -32,6 +32,7 @@ public class EasyImageTarget : ImageTargetBehaviour
     private void OnTargetLoad(ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)
     {
         Debug.Log(string.Format("Load target ({0}): {1} ({2})  -> {3}", status, Target.Id, Target.Name, tracker));
+        EasyARManager.Instance.Load(tracker);
     }
 
     private void OnTargetUnload(ImageTargetBaseBehaviour behaviour, ImageTrackerBaseBehaviour tracker, bool status)

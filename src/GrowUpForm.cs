@@ -147,18 +147,10 @@ public class GrowUpForm : MonoBehaviour
 
     /// <summary>
     /// Swiping past either end only clamps the index and returns early, so no picture change, pause
-    /// or sound happens there.
+    /// or sound happens there, and the current stage's marker stays lit.
     /// </summary>
     public void MoveNext(bool isRight)
     {
-        // All markers are cleared before the end check, so an early return leaves no marker lit.
-        for (int i = 0; i < _currType.transform.childCount; i++)
-        {
-            if (_currType.transform.GetChild(i).Find("bg").gameObject.activeSelf)
-            {
-                _currType.transform.GetChild(i).Find("bg").gameObject.SetActive(false);
-            }
-        }
         if (isRight)
         {
             _currIndex++;
@@ -186,6 +178,13 @@ public class GrowUpForm : MonoBehaviour
             }
         }
         Log.Debug("--------------GrowUpForm  TextureList currIndex---------------------------" + _currIndex);
+        for (int i = 0; i < _currType.transform.childCount; i++)
+        {
+            if (_currType.transform.GetChild(i).Find("bg").gameObject.activeSelf)
+            {
+                _currType.transform.GetChild(i).Find("bg").gameObject.SetActive(false);
+            }
+        }
         _texture.texture = _textureList[_currIndex];
         _currType.Find((_currIndex + 1) + "/bg").gameObject.SetActive(true);
         _isSelf = false;

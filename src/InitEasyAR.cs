@@ -128,11 +128,11 @@ public class InitEasyAR : MonoBehaviour
 	/// </summary>
 	private void initImageTargets()
 	{
-        var total = _totalTargetList.Count;
+        var total = _totalTargetList.Count(t => t.IsValid);
         //目标数量
         EasyARManager.Instance.TotalNum = total;
-        // CurNum restarts at zero on every build. TotalNum counts all loaded entries, before the
-        // IsValid filter below.
+        // CurNum restarts at zero on every build. TotalNum counts only the valid entries, the ones
+        // that become targets below.
         EasyARManager.Instance.CurNum = 0;
         Debug.Log(total);
         _ARTracker = FindObjectOfType<EasyAR.ImageTrackerBehaviour>();

@@ -385,8 +385,9 @@ public class MainPanel:MonoBehaviour
                 return;
             }
 
-            // After the automatic run, a 10 s check raises _showNum while the same animal card is
-            // still the last seen and no feature card has been used, up to 3.
+            // After the automatic run, a 10 s check shows the feature-card guide and raises _showNum
+            // while the same animal card is still the last seen and no feature card has been used,
+            // up to 3.
             if(_showNum < 3)
             {
                 Timing.Instance.AddTimingEvent("WaitTimeCallBack",10f,()=>{
@@ -394,6 +395,7 @@ public class MainPanel:MonoBehaviour
                     if(_cardName == _animalModelName && !_isFirstShowFunc)
                     {
                         _showNum ++;
+                        guidInfo(GuidType.FuncCards);
                     }
 
                 },"3DAnimForTV");
@@ -1677,7 +1679,7 @@ public class MainPanel:MonoBehaviour
 
     public void onDestroy()
     {
-        UnitySingleton<ResourceManager>.Instance.Unload(UnitySingleton<ResourceManager>.Instance.CommonBookCode + "/bgsound");
+        UnitySingleton<ResourceManager>.Instance.Unload(UnitySingleton<ResourceManager>.Instance.CommonBookCode + "/audio/bg/bgsound");
         resetModel();
         UnitySingleton<AudioManager>.Instance.StopAll();
         Transform menu = _modelPanel.transform.Find("Menu");

@@ -121,12 +121,16 @@ public class ResourceManager : UnitySingleton<ResourceManager> {
         if (_manifest == null) {
             Debug.Log("load AssetBundleManifest!!!!");
             // The manifest is read once, from the common book's folder, and reused for every later
-            // lookup; its names carry the "u3d/" prefix.
+            // lookup; its names carry the "u3d/" prefix, which is taken off the dependencies.
             string bundleName = getAssetbundlePath() + CommonBookCode + "/StreamingAssets";
             AssetBundle ab = AssetBundle.LoadFromFile(bundleName);
             _manifest = ab.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
         }
-        return _manifest.GetAllDependencies(u3d + "/" + abName);
+        string[] dps = _manifest.GetAllDependencies(u3d + "/" + abName);
+        for (int i = 0; i < dps.Length; i++) {
+            dps[i] = dps[i].Substring(u3d.Length + 1);
+        }
+        return dps;
     }
 
     private string getAssetbundlePath() {

@@ -1,0 +1,18 @@
+using cc.selvirel.rtv.u3d;
+using UnityEngine;
+using Xunit;
+
+public class AnimalModelTests : SceneTest
+{
+    [Fact]
+    public void TurnsTheShorterWayToATargetBehindIt()
+    {
+        U3DBridge.Track("2210000000001_1");
+        Run(0.2f);
+        Transform model = Model();
+        Assert.Equal(200f, model.localEulerAngles.y, 2);
+        model.GetComponent<AnimalModel>().RotateAnimal(new Vector3(0, 10, 0));
+        Run(1f);
+        Assert.InRange(model.localEulerAngles.y, 210f, 230f);
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ResourceManagerTests : IDisposable
+{
+    private readonly string _root = Path.Combine(Path.GetTempPath(), "bundles-" + Guid.NewGuid().ToString("N"));
+    private readonly string _dataPath = Application.dataPath;
+    private readonly TextWriter _console = Console.Out;
+    private readonly StringWriter _output = new StringWriter();
+
+    public ResourceManagerTests()
+    {
+        Host.Reset();
+        string u3d = Path.Combine(_root, "StreamingAssets", "u3d");
+        Directory.CreateDirectory(Path.Combine(u3d, "2200000000000", "StreamingAssets"));
+        File.WriteAllText(Path.Combine(u3d, "2200000000000", "StreamingAssets", "AssetBundleManifest.manifest"),
+            "u3d/book/models/fish.assetbundle: u3d/book/shared.assetbundle\n");
+        Directory.CreateDirectory(Path.Combine(u3d, "book", "models", "fish.assetbundle"));
+        File.WriteAllText(Path.Combine(u3d, "book", "models", "fish.assetbundle", "fish.prefab"), ".\n");
+        Directory.CreateDirectory(Path.Combine(u3d, "book", "shared.assetbundle"));
+        Application.dataPath = _root;
+        Console.SetOut(_output);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(_console);
+        Application.dataPath = _dataPath;
+        Host.Reset();
+        Directory.Delete(_root, true);
+    }
+
+    [Fact]
+    public void BundleWithADependencyLoadsAndReleasesItToo()
+    {
+        AssetBundle loaded = null;
+        ResourceManager.Instance.Load("book/models/fish", ab => loaded = ab);
+        Assert.NotNull(loaded.LoadAsset<GameObject>("fish"));
+        Assert.DoesNotContain("Unable to open", _output.ToString());
+        ResourceManager.Instance.Unload("book/models/fish");
+        Assert.Contains("释放assetbundle:book/models/fish.assetbundle", _output.ToString());
+        Assert.Contains("释放assetbundle:book/shared.assetbundle", _output.ToString());
+    }
+}
