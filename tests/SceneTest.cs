@@ -46,6 +46,11 @@ public abstract class SceneTest : IDisposable
         return GameObject.Find("Model").transform.Cast<Transform>().FirstOrDefault(t => t.name != "ModelCamera" && t.gameObject.activeSelf);
     }
 
+    protected int Count(string line)
+    {
+        return System.Text.RegularExpressions.Regex.Matches(Output.ToString(), System.Text.RegularExpressions.Regex.Escape(line)).Count;
+    }
+
     // Whether the lines appear in this order in what the game printed.
     protected bool Printed(params string[] lines)
     {

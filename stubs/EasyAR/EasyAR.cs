@@ -53,11 +53,13 @@ namespace EasyAR
         public static void Pause()
         {
             IsPaused = true;
+            Debug.Log("EasyAR: engine paused");
         }
 
         public static void Resume()
         {
             IsPaused = false;
+            Debug.Log("EasyAR: engine resumed");
         }
 
         public static void SetRotationOffset(RotationOffsetMode mode)
