@@ -40,4 +40,53 @@ public class EasyARTests : SceneTest
         }
         Assert.True(EasyARManager.Instance.IsLoaded);
     }
+
+    [Fact]
+    public void SwitchingToTheFrontCameraReopensItWithAndroidRotation()
+    {
+        EasyARManager manager = EasyARManager.Instance;
+        manager.SwichCamera(true);
+        Assert.Equal(CameraDeviceBaseBehaviour.DeviceType.Front, manager.CaDevice.CameraDeviceType);
+        Assert.Equal(Engine.RotationOffsetMode.Config180, Engine.RotationOffset);
+        Assert.True(manager.CaDevice.IsOpened);
+        manager.SwichCamera(false);
+        Assert.Equal(CameraDeviceBaseBehaviour.DeviceType.Default, manager.CaDevice.CameraDeviceType);
+        Assert.Equal(Engine.RotationOffsetMode.Config0, Engine.RotationOffset);
+    }
+
+    [Fact]
+    public void WorldCenterFollowsItsCodeAndOtherCodesLeaveIt()
+    {
+        EasyARManager manager = EasyARManager.Instance;
+        manager.SetWorldCenter(1);
+        Assert.Equal(ARCameraBaseBehaviour.CenterMode.Camera, manager.Augmenter.WorldCenter);
+        manager.SetWorldCenter(5);
+        Assert.Equal(ARCameraBaseBehaviour.CenterMode.Camera, manager.Augmenter.WorldCenter);
+        manager.SetWorldCenter(2);
+        Assert.Equal(ARCameraBaseBehaviour.CenterMode.SpecificTarget, manager.Augmenter.WorldCenter);
+        manager.SetWorldCenter(0);
+        Assert.Equal(ARCameraBaseBehaviour.CenterMode.FirstTarget, manager.Augmenter.WorldCenter);
+    }
+
+    [Fact]
+    public void MultiTargetActsOnlyOnceATrackerHasLoaded()
+    {
+        ImageTrackerBehaviour tracker = Object.FindObjectOfType<ImageTrackerBehaviour>();
+        EasyARManager.Instance.SetMultiTarget(3);
+        Assert.Equal(1, tracker.SimultaneousNum);
+        Targets()[0].RaiseTargetLoad(true);
+        EasyARManager.Instance.SetMultiTarget(3);
+        Assert.Equal(3, tracker.SimultaneousNum);
+    }
+
+    [Fact]
+    public void FoundAndLostFromTheSdkReachTheGame()
+    {
+        EasyImageTarget target = Targets().First(t => t.name == "haitun");
+        target.RaiseTargetFound();
+        Assert.Equal("haitun(Clone)", Model().name);
+        target.RaiseTargetLost();
+        Assert.True(Printed("Found: haitun", "Lost: haitun"));
+        Assert.DoesNotContain("Exception", Output.ToString());
+    }
 }

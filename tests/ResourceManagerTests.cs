@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -42,5 +43,44 @@ public class ResourceManagerTests : IDisposable
         ResourceManager.Instance.Unload("book/models/fish");
         Assert.Contains("释放assetbundle:book/models/fish.assetbundle", _output.ToString());
         Assert.Contains("释放assetbundle:book/shared.assetbundle", _output.ToString());
+    }
+
+    [Fact]
+    public void BundleLoadedTwiceIsReleasedOnTheSecondUnload()
+    {
+        ResourceManager.Instance.Load("book/models/fish", ab => { });
+        ResourceManager.Instance.Load("book/models/fish", ab => { });
+        ResourceManager.Instance.Unload("book/models/fish");
+        Assert.DoesNotContain("释放assetbundle:book/models/fish", _output.ToString());
+        ResourceManager.Instance.Unload("book/models/fish");
+        Assert.Contains("释放assetbundle:book/models/fish", _output.ToString());
+    }
+
+    [Fact]
+    public void InitCommonKeepsTheBundleLoaded()
+    {
+        ResourceManager.Instance.InitCommon("book/models/fish");
+        ResourceManager.Instance.Unload("book/models/fish");
+        Assert.Contains("释放assetbundle:book/models/fish", _output.ToString());
+    }
+
+    [Fact]
+    public void FileUrlsLoadWithProgressAndMissingFilesAreOnlyLogged()
+    {
+        File.WriteAllText(Path.Combine(_root, "StreamingAssets", "u3d", "book", "note.txt"), "hello");
+        List<float> progress = new List<float>();
+        List<string> loaded = new List<string>();
+        ResourceManager.Instance.Download("file://" + _root + "/StreamingAssets/u3d/book/note.txt", www => loaded.Add(System.Text.Encoding.UTF8.GetString(www.bytes)), p => progress.Add(p));
+        ResourceManager.Instance.LocalLoad("book/note.txt", www => loaded.Add("local " + www.bytes.Length));
+        ResourceManager.Instance.Download("file://" + _root + "/missing.txt", www => loaded.Add("missing"), null);
+        for (int i = 0; i < 3; i++)
+        {
+            Host.Frame(0.05f);
+        }
+        Assert.Equal(2, loaded.Count);
+        Assert.Contains("hello", loaded);
+        Assert.Contains("local 5", loaded);
+        Assert.NotEmpty(progress);
+        Assert.Contains("Couldn't open file", _output.ToString());
     }
 }
