@@ -42,8 +42,7 @@ namespace EasyAR
         {
             Config0,
             Config90,
-            Config180,
-            Config270
+            Config180
         }
 
         public static bool IsPaused { get; private set; }

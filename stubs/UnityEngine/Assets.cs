@@ -130,8 +130,6 @@ namespace UnityEngine
         }
 
         public byte[] bytes { get; private set; }
-
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
     public class AudioClip : Object

@@ -134,8 +134,6 @@ namespace UnityEngine
     {
         private List<AnimationState> _states = new List<AnimationState>();
 
-        public string playing { get; private set; }
-
         internal override void Configure(string[] args)
         {
             _states = args.Select(a => new AnimationState { clip = new AnimationClip { name = a } }).ToList();
@@ -150,9 +148,7 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            if (_states.All(s => s.clip.name != animation)) return false;
-            playing = animation;
-            return true;
+            return _states.Any(s => s.clip.name == animation);
         }
 
         public IEnumerator GetEnumerator()

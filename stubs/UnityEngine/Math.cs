@@ -201,7 +201,5 @@ namespace UnityEngine
 
         // The int form leaves out max, as Unity's does.
         public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
-
-        public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
     }
 }

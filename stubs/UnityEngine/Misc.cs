@@ -72,13 +72,10 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin;
-        public Vector3 direction;
     }
 
     public struct RaycastHit
     {
-        public Vector3 point;
     }
 
     // No colliders exist here, so nothing is ever hit.

@@ -232,13 +232,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
         // Arguments that follow the component's type name on a placeholder prefab line.
         internal virtual void Configure(string[] args)
