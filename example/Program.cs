@@ -36,8 +36,10 @@ public static class Program
             frame++;
             int wait = (int)(frame * FrameTime * 1000 - clock.ElapsedMilliseconds);
             if (wait > 0) Thread.Sleep(wait);
+            // Input typed ahead waits until the game has run its first half second, as the box only
+            // reports once the app is up.
             string line;
-            while (lines.TryTake(out line)) Run(line);
+            while (frame > 15 && lines.TryTake(out line)) Run(line);
         }
     }
 
