@@ -114,6 +114,7 @@ public class AnimalModel : MonoBehaviour
                 _showEffect.transform.localScale = Vector3.one * (2 / ConfigManager.Instance.GetModelConfigure(AnimalCard).Scale);
                 _showEffect.transform.SetAsLastSibling();
                 //演示一遍陆地动物
+                _animIsPlaying = true;
                 playLandAnim("action", null, 4);
                 // Land and dinosaur prefabs must contain a Projector and a child named "Shadow",
                 // or Start throws here.
@@ -407,6 +408,11 @@ public class AnimalModel : MonoBehaviour
                     _anima.SetBool(animName, true);
                     Timing.Instance.AddTimingEvent("AnimActionCallBack", 4, () =>
                     {
+                        // The model may have been destroyed while the timer was pending.
+                        if (_anima == null)
+                        {
+                            return;
+                        }
                         _animIsPlaying = false;
                         _anima.SetBool(animName, false);
                         if (callback != null)
@@ -422,6 +428,11 @@ public class AnimalModel : MonoBehaviour
                     _anima.SetBool(animName, true);
                     Timing.Instance.AddTimingEvent("AnimActionCallBack", 4, () =>
                     {
+                        // The model may have been destroyed while the timer was pending.
+                        if (_anima == null)
+                        {
+                            return;
+                        }
                         _animIsPlaying = false;
                         _anima.SetBool(animName, false);
                         if (callback != null)
@@ -517,6 +528,10 @@ public class AnimalModel : MonoBehaviour
                 Timing.Instance.AddTimingEvent("AnimActionCallBack", 5, () =>
 
                 {
+                    if (_anima == null)
+                    {
+                        return;
+                    }
                     _anima.SetBool("qifei", false);
                     _anima.SetBool("jiangluo", true);
                 }, "3DAnimForTV");

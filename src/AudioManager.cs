@@ -66,6 +66,7 @@ public class AudioManager : UnitySingleton<AudioManager> {
                 _otherSound.Stop();
                 break;
             case SoundType.PlayBg:
+                _bgSound.Stop();
                 break;
             case SoundType.PlayBgSub:
                 _bgSoundSub.Stop();

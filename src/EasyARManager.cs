@@ -92,7 +92,7 @@ public class EasyARManager : MonoBehaviour
             // Tracking starts here only if StartTrack was requested before loading finished.
             if (_bCanStartTracker)
             {
-                tracker.StartTrack();
+                _tracker.StartTrack();
             }
             IsLoaded = true;
         }

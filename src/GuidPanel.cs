@@ -196,6 +196,7 @@ public class GuidPanel : MonoBehaviour
                 _right.transform.localPosition = new Vector3(400, -180, 0);
                 _right.gameObject.SetActive(true);
                 _left.gameObject.SetActive(true);
+                _left.color = new Color(1, 1, 1, 1);
 
                 UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Common/clearOtherCards",SoundType.PlayTip,false);
 
@@ -244,6 +245,7 @@ public class GuidPanel : MonoBehaviour
                 _right.transform.localPosition = new Vector3(400, -180, 0);
                 _right.gameObject.SetActive(true);
                 _left.gameObject.SetActive(true);
+                _left.color = new Color(1, 1, 1, 1);
 
                 // The idle reminder stays longest, 16 seconds, and unlike the card hints plays no
                 // voice tip.

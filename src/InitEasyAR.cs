@@ -51,6 +51,7 @@ public class InitEasyAR : MonoBehaviour
 			// previous set. Destroy takes effect at the end of the frame, so the old and new
 			// parents exist together until then.
 			Destroy(_targetsParent); // 切换目标时删除旧的目标父节点
+			_totalTargetList.Clear();
 		}
 		_targetsParent = new GameObject("Target");         // 目标父节点
         Debug.Log(path);

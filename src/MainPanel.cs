@@ -1022,6 +1022,7 @@ public class MainPanel:MonoBehaviour
             
             Timing.Instance.RemoveTimingEvent("AnimFoodEats");
             Timing.Instance.RemoveTimingEvent("FoodEats");
+            Timing.Instance.RemoveTimingEvent("FoodClear");
             Destroy(_foodModel);
             UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
             _foodModel = null;

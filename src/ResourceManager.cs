@@ -99,16 +99,17 @@ public class ResourceManager : UnitySingleton<ResourceManager> {
         LoadAssetbundle(abName);
     }
 
-    private AssetBundle LoadAssetbundle(string abName) {
+    private AssetBundle LoadAssetbundle(string abName, bool withDepends = true) {
         if (_dicAb.ContainsKey(abName)) {
             _dicAbRef[abName] += 1;
             return _dicAb[abName];
         } else {
-            // Dependencies load first, each counted by the same rules.
-            string[] dps = getDepends(abName);
+            // Dependencies load first, each counted once as Unload releases them: the manifest
+            // already lists the dependencies of dependencies, so theirs are not loaded again.
+            string[] dps = withDepends ? getDepends(abName) : new string[0];
             for (int i = 0; i < dps.Length; i++) {
                 //加载AssetBundle
-                LoadAssetbundle(dps[i]);
+                LoadAssetbundle(dps[i], false);
             }
             _dicAb[abName] = AssetBundle.LoadFromFile(getAssetbundlePath() + abName);
             _dicAbRef[abName] = 1;

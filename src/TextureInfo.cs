@@ -193,9 +193,7 @@ public class TextureInfo : MonoBehaviour
         // The strip moves opposite to the page position at two screen widths per second, so a
         // one-page move takes about half a second.
         _sp.transform.localPosition = Vector3.MoveTowards(_sp.transform.localPosition, -pos, UnitySingleton<UIManager>.Instance.CS.referenceResolution.x * 2 * Time.deltaTime);
-        // The stop test compares pos.x with the strip position, not with -pos.x where the strip is
-        // heading.
-        if (Math.Abs(pos.x - _sp.transform.localPosition.x) <= 0.1f)
+        if (Math.Abs(-pos.x - _sp.transform.localPosition.x) <= 0.1f)
         {
             _isMove = false;
         }

@@ -15,4 +15,16 @@ public class AnimalModelTests : SceneTest
         Run(1f);
         Assert.InRange(model.localEulerAngles.y, 210f, 230f);
     }
+
+    [Fact]
+    public void RunTimerOfADestroyedModelDoesNothing()
+    {
+        U3DBridge.Track("2210000000001_2");
+        Run(1.5f);
+        AnimalModel laohu = Model().GetComponent<AnimalModel>();
+        laohu.PlayAnim("action", null);
+        Object.Destroy(laohu.gameObject);
+        Run(5f);
+        Assert.DoesNotContain("Exception", Output.ToString());
+    }
 }

@@ -30,10 +30,12 @@ public class EasyARTests : SceneTest
     }
 
     [Fact]
-    public void LoadingCompletesWhenOneEntryHasNoImage()
+    public void RebuildKeepsOnlyTheNewTargetsAndCompletesWhenOneHasNoImage()
     {
-        GameObject.Find("EasyAR").GetComponent<InitEasyAR>().BuildEasyAR("{\"images\":[{\"image\":\"pic/missing.jpg\",\"name\":\"missing\"}]}", true);
+        GameObject.Find("EasyAR").GetComponent<InitEasyAR>().BuildEasyAR("{\"images\":[{\"image\":\"pic/haitun.jpg\",\"name\":\"haitun\"},{\"image\":\"pic/missing.jpg\",\"name\":\"missing\"}]}", true);
         Run(0.1f);
+        Assert.Equal(1, EasyARManager.Instance.TotalNum);
+        Assert.Single(Targets());
         foreach (EasyImageTarget target in Targets())
         {
             target.RaiseTargetLoad(true);

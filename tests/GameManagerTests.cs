@@ -82,11 +82,11 @@ public class AudioManagerTests
         audio.StopSingleSound(SoundType.PlayBg);
         audio.StopSingleSound(SoundType.PlayOneShot);
         audio.StopSingleSound(SoundType.PlayOtherSound);
-        Assert.Equal("[sound] stop guide2", Stops());
+        Assert.Equal("[sound] stop guide3|[sound] stop guide2", Stops());
         audio.StopAllSound();
-        Assert.Equal("[sound] stop guide2|[sound] stop scale|[sound] stop nextPage", Stops());
+        Assert.Equal("[sound] stop guide3|[sound] stop guide2|[sound] stop scale|[sound] stop nextPage", Stops());
         audio.StopAll();
-        Assert.Equal("[sound] stop guide2|[sound] stop scale|[sound] stop nextPage|[sound] stop funcCards|[sound] stop guide3", Stops());
+        Assert.Equal("[sound] stop guide3|[sound] stop guide2|[sound] stop scale|[sound] stop nextPage|[sound] stop funcCards", Stops());
         System.Console.SetOut(console);
         Host.Reset();
     }

@@ -43,4 +43,17 @@ public class GuidPanelTests : SceneTest
         Show(GuidType.BtnOnClick);
         Assert.False(Find("GuidPanel").activeSelf);
     }
+
+    [Fact]
+    public void IdleReminderShowsTheLeftCardThatAHintFadedOut()
+    {
+        Show(GuidType.FuncCards);
+        Run(2.5f);
+        Find("GuidPanel").SetActive(false);
+        Show(GuidType.NoneCard);
+        Run(1.5f);
+        Image left = Find("GuidPanel/Guid/Left").GetComponent<Image>();
+        Assert.True(left.gameObject.activeSelf);
+        Assert.Equal(1f, left.color.a);
+    }
 }

@@ -17,10 +17,12 @@ public class ResourceManagerTests : IDisposable
         string u3d = Path.Combine(_root, "StreamingAssets", "u3d");
         Directory.CreateDirectory(Path.Combine(u3d, "2200000000000", "StreamingAssets"));
         File.WriteAllText(Path.Combine(u3d, "2200000000000", "StreamingAssets", "AssetBundleManifest.manifest"),
-            "u3d/book/models/fish.assetbundle: u3d/book/shared.assetbundle\n");
+            "u3d/book/models/fish.assetbundle: u3d/book/shared.assetbundle u3d/book/base.assetbundle\n" +
+            "u3d/book/shared.assetbundle: u3d/book/base.assetbundle\n");
         Directory.CreateDirectory(Path.Combine(u3d, "book", "models", "fish.assetbundle"));
         File.WriteAllText(Path.Combine(u3d, "book", "models", "fish.assetbundle", "fish.prefab"), ".\n");
         Directory.CreateDirectory(Path.Combine(u3d, "book", "shared.assetbundle"));
+        Directory.CreateDirectory(Path.Combine(u3d, "book", "base.assetbundle"));
         Application.dataPath = _root;
         Console.SetOut(_output);
     }
@@ -43,6 +45,7 @@ public class ResourceManagerTests : IDisposable
         ResourceManager.Instance.Unload("book/models/fish");
         Assert.Contains("释放assetbundle:book/models/fish.assetbundle", _output.ToString());
         Assert.Contains("释放assetbundle:book/shared.assetbundle", _output.ToString());
+        Assert.Contains("释放assetbundle:book/base.assetbundle", _output.ToString());
     }
 
     [Fact]
