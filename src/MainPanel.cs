@@ -921,7 +921,7 @@ public class MainPanel:MonoBehaviour
 
     #region 模型
     /// <summary>
-    /// Loads a new animal asynchronously, plays its show clip and then its name clip, and then runs
+    /// Loads a new animal, plays its show clip and then its name clip, and then runs
     /// the introduction through oKEvent(false).
     /// </summary>
     private void animModel(string name)
@@ -995,8 +995,8 @@ public class MainPanel:MonoBehaviour
         // _currAnimalType is set after setMenu, because setMenu compares the new type with the old
         // one.
         _currAnimalType = animType;
-        // _anim is only assigned inside the load callback. If the bundle has not loaded yet, _anim
-        // is still null after resetModel, or is the previous model's component on first load.
+        // _anim is assigned inside the load callback, which ResourceManager.Load runs before it
+        // returns.
         _anim.AnimType = animType;
 
         Timing.Instance.AddTimingEvent("showOverCallBack",UnitySingleton<AudioManager>.Instance.PlayAudio(introducePath,SoundType.PlayOtherSound),()=>{
