@@ -203,13 +203,13 @@ public class GrowUpForm : MonoBehaviour
             switch (currIndex)
             {
                 case 0:
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/luan", SoundType.PlayTip, false);
+                    AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/luan", SoundType.PlayTip, false);
                     break;
                 case 1:
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/ruochong", SoundType.PlayTip, false);
+                    AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/ruochong", SoundType.PlayTip, false);
                     break;
                 case 2:
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/chengchong", SoundType.PlayTip, false);
+                    AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/chengchong", SoundType.PlayTip, false);
                     break;
             }
         }
@@ -218,16 +218,16 @@ public class GrowUpForm : MonoBehaviour
             switch (currIndex)
             {
                 case 0:
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/luan", SoundType.PlayTip, false);
+                    AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/luan", SoundType.PlayTip, false);
                     break;
                 case 1:
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/youchong", SoundType.PlayTip, false);
+                    AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/youchong", SoundType.PlayTip, false);
                     break;
                 case 2:
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/yong", SoundType.PlayTip, false);
+                    AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/yong", SoundType.PlayTip, false);
                     break;
                 case 3:
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/chengchong", SoundType.PlayTip, false);
+                    AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/chengchong", SoundType.PlayTip, false);
                     break;
             }
         }
@@ -249,7 +249,7 @@ public class GrowUpForm : MonoBehaviour
         resetSp();
         if (_isInit)
         {
-            UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/InsectAnim/growup/luan", SoundType.PlayTip, false);
+            AudioManager.Instance.PlayAudio("Audio/InsectAnim/growup/luan", SoundType.PlayTip, false);
         }
     }
 

@@ -141,7 +141,7 @@ public class GuidPanel : MonoBehaviour
 
                 _left.color = new Color(1, 1, 1, 1);
 
-                UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Common/funcCards",SoundType.PlayTip,false);
+                AudioManager.Instance.PlayAudio("Audio/Common/funcCards",SoundType.PlayTip,false);
 
                 // The 13-second timer stops the looping card animation before sliding away; the
                 // loop itself repeats every four seconds.
@@ -198,7 +198,7 @@ public class GuidPanel : MonoBehaviour
                 _left.gameObject.SetActive(true);
                 _left.color = new Color(1, 1, 1, 1);
 
-                UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Common/clearOtherCards",SoundType.PlayTip,false);
+                AudioManager.Instance.PlayAudio("Audio/Common/clearOtherCards",SoundType.PlayTip,false);
 
                 Timing.Instance.AddTimingEvent("CloseGuidPanelCallBack", 13, () =>
                 {
@@ -310,7 +310,7 @@ public class GuidPanel : MonoBehaviour
         _guidToPos = new Vector3(0, -540, 0);
         _isOver = true;
         // The voice tip is cut off so it never outlives the panel.
-        UnitySingleton<AudioManager>.Instance.StopSingleSound(SoundType.PlayTip);
+        AudioManager.Instance.StopSingleSound(SoundType.PlayTip);
 
     }
 

@@ -104,7 +104,7 @@ public class MainPanel:MonoBehaviour
 
         // The model camera renders to a texture the size of the canvas reference resolution, which
         // the ModelPanel RawImage then displays.
-        RenderTexture rt = new RenderTexture((int)UnitySingleton<UIManager>.Instance.CS.referenceResolution.x, (int)UnitySingleton<UIManager>.Instance.CS.referenceResolution.y, 24);
+        RenderTexture rt = new RenderTexture((int)UIManager.Instance.CS.referenceResolution.x, (int)UIManager.Instance.CS.referenceResolution.y, 24);
         _modelCamera.targetTexture = rt;
 
         _modelPanel.GetComponent<RawImage>().texture = rt;
@@ -114,7 +114,7 @@ public class MainPanel:MonoBehaviour
 
     public void InitMain()
     {
-        StartCoroutine(loadBgTexture(UnitySingleton<ResourceManager>.Instance.CommonBookCode + "/Texture/BG/bg.png",(Texture texture)=>{
+        StartCoroutine(loadBgTexture(ResourceManager.Instance.CommonBookCode + "/Texture/BG/bg.png",(Texture texture)=>{
             _bgTxture = texture;
         }));
     }
@@ -210,9 +210,9 @@ public class MainPanel:MonoBehaviour
 
     private void Start()
     {
-        UnitySingleton<ResourceManager>.Instance.Load(UnitySingleton<ResourceManager>.Instance.CommonBookCode + "/audio/bg/bgsound", (AssetBundle clip)=>{
+        ResourceManager.Instance.Load(ResourceManager.Instance.CommonBookCode + "/audio/bg/bgsound", (AssetBundle clip)=>{
 
-            UnitySingleton<AudioManager>.Instance.PlayAudio(clip.LoadAsset<AudioClip>("bgsound"),SoundType.PlayBg);
+            AudioManager.Instance.PlayAudio(clip.LoadAsset<AudioClip>("bgsound"),SoundType.PlayBg);
         });
 
         // Tilts the model camera down by 25° before the first animal appears.
@@ -372,7 +372,7 @@ public class MainPanel:MonoBehaviour
         _bIntroduceOver = false;
         // PlayAudio returns the clip length in seconds, which is used as the timer delay. All of
         // the timers grouped under "3DAnimForTV" are removed together in resetModel.
-        Timing.Instance.AddTimingEvent("introduceOverCallBack",UnitySingleton<AudioManager>.Instance.PlayAudio(_introduceClipPath,SoundType.PlayOtherSound) + 0.5f,()=>{
+        Timing.Instance.AddTimingEvent("introduceOverCallBack",AudioManager.Instance.PlayAudio(_introduceClipPath,SoundType.PlayOtherSound) + 0.5f,()=>{
             Debug.Log("介绍完毕！");
             _bIntroduceOver = true;
 
@@ -425,7 +425,7 @@ public class MainPanel:MonoBehaviour
 
                 // When a hint ends the chain restarts: 15 s of quiet, then another hint, until the
                 // timers are removed. _isPlayingAutoGuide is never cleared here.
-                Timing.Instance.AddTimingEvent("auidoGuide",UnitySingleton<AudioManager>.Instance.PlayAudio(Resources.Load<AudioClip>("Audio/Common/guide" + auidoIndex),SoundType.PlayOtherSound),()=>{
+                Timing.Instance.AddTimingEvent("auidoGuide",AudioManager.Instance.PlayAudio(Resources.Load<AudioClip>("Audio/Common/guide" + auidoIndex),SoundType.PlayOtherSound),()=>{
 
                     addNoTouchTips();
 
@@ -451,7 +451,7 @@ public class MainPanel:MonoBehaviour
             if(cardType != CardTypes.Animals)
             {
                 Log.Debug("当前动物没有此功能");
-                UnitySingleton<AudioManager>.Instance.PlayAudio(Resources.Load<AudioClip>("Audio/Common/cardFail"),SoundType.PlayTip);
+                AudioManager.Instance.PlayAudio(Resources.Load<AudioClip>("Audio/Common/cardFail"),SoundType.PlayTip);
                 return;
             }
             
@@ -595,7 +595,7 @@ public class MainPanel:MonoBehaviour
         Log.Debug(bgPath);
         _currBgPath = bgPath;
 
-        StartCoroutine(loadBgTexture(UnitySingleton<ResourceManager>.Instance.CommonBookCode + "/" + _currBgPath,(Texture texture)=>{
+        StartCoroutine(loadBgTexture(ResourceManager.Instance.CommonBookCode + "/" + _currBgPath,(Texture texture)=>{
             _bg.transform.GetComponent<RawImage>().texture = texture;
         }));
     }
@@ -821,7 +821,7 @@ public class MainPanel:MonoBehaviour
         if(_animalModel != null)
         {
             Destroy(_animalModel);
-            UnitySingleton<ResourceManager>.Instance.Unload(_currAnimalBookCode + "/models/" + _animalModelName);
+            ResourceManager.Instance.Unload(_currAnimalBookCode + "/models/" + _animalModelName);
             
             _animalModel = null;
             _anim = null;
@@ -848,7 +848,7 @@ public class MainPanel:MonoBehaviour
         _isIntroduceOver = false;
         _bIntroduceOver = false;
         
-        UnitySingleton<AudioManager>.Instance.StopAllSound();
+        AudioManager.Instance.StopAllSound();
         Timing.Instance.RemoveTimingEventsByBelong("3DAnimForTV");
         Log.Debug("清空有关模型缓存");
     }
@@ -866,7 +866,7 @@ public class MainPanel:MonoBehaviour
             Timing.Instance.RemoveTimingEvent("FoodClear");
             Timing.Instance.RemoveTimingEvent("FoodTip");
             Destroy(_foodModel);
-            UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+            ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
             _foodModel = null;
             _foodModelName = null;
             _foodEatEvent = null;
@@ -882,7 +882,7 @@ public class MainPanel:MonoBehaviour
             {
                 _isScale = false;
                 Destroy(_scaleMen);
-                UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men");
+                ResourceManager.Instance.Unload(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men");
                 _scaleMen = null;
             }
             else
@@ -891,7 +891,7 @@ public class MainPanel:MonoBehaviour
                 _scaleMen.GetComponent<CompareScaleMen>().Over(()=>{
                     _isScale = false;
                     Destroy(_scaleMen);
-                    UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men");
+                    ResourceManager.Instance.Unload(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men");
                     _scaleMen = null;
                 });
             }
@@ -940,7 +940,7 @@ public class MainPanel:MonoBehaviour
         
         _animTimer = Time.time;
         _animalModelName = name;
-        UnitySingleton<ResourceManager>.Instance.Load(GameManager.Instance.CurrBookCode + "/models/" + _animalModelName, (AssetBundle ab)=>{
+        ResourceManager.Instance.Load(GameManager.Instance.CurrBookCode + "/models/" + _animalModelName, (AssetBundle ab)=>{
             _animalModel = MyUtils.AddChild(ab.LoadAsset<GameObject>(_animalModelName),_model);
             _anim = _animalModel.AddComponent<AnimalModel>();
 
@@ -999,10 +999,10 @@ public class MainPanel:MonoBehaviour
         // returns.
         _anim.AnimType = animType;
 
-        Timing.Instance.AddTimingEvent("showOverCallBack",UnitySingleton<AudioManager>.Instance.PlayAudio(introducePath,SoundType.PlayOtherSound),()=>{
+        Timing.Instance.AddTimingEvent("showOverCallBack",AudioManager.Instance.PlayAudio(introducePath,SoundType.PlayOtherSound),()=>{
             
             // 动画介绍和名字怕冲突
-            Timing.Instance.AddTimingEvent("soundOverCallBack",UnitySingleton<AudioManager>.Instance.PlayAudio(NameClipPath,SoundType.PlayOtherSound) + 0.3f,()=>{
+            Timing.Instance.AddTimingEvent("soundOverCallBack",AudioManager.Instance.PlayAudio(NameClipPath,SoundType.PlayOtherSound) + 0.3f,()=>{
                 oKEvent(false);
             },"3DAnimForTV");
         },"3DAnimForTV");
@@ -1024,7 +1024,7 @@ public class MainPanel:MonoBehaviour
             Timing.Instance.RemoveTimingEvent("FoodEats");
             Timing.Instance.RemoveTimingEvent("FoodClear");
             Destroy(_foodModel);
-            UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+            ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
             _foodModel = null;
             _isFoodEats = false;
 
@@ -1066,14 +1066,14 @@ public class MainPanel:MonoBehaviour
                 if(_foodModel != null)
                 {
                     Destroy(_foodModel);
-                    UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                    ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                     _foodModel = null;
                 }
                 _foodModelName = name;
 
                 float clipLength = 0;
 
-                UnitySingleton<ResourceManager>.Instance.Load(_foodBookCode + "/models/foods/" + name,(AssetBundle ab)=>{
+                ResourceManager.Instance.Load(_foodBookCode + "/models/foods/" + name,(AssetBundle ab)=>{
                     Log.Debug("实例食物" + _foodModelName);
                     string[] foodEats = ConfigManager.Instance.GetModelConfigure(_animalModelName).FoodsEat;
                     // foodParent is captured by the closures below and used later to scale the
@@ -1098,7 +1098,7 @@ public class MainPanel:MonoBehaviour
 
                     MyUtils.AddChild(Resources.Load<GameObject>("Effects/shiwu"),_foodModel).transform.localPosition = new Vector3(0,-0.5f,0);
 
-                    clipLength = UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Foods/" + name,SoundType.PlayTip);
+                    clipLength = AudioManager.Instance.PlayAudio("Audio/Foods/" + name,SoundType.PlayTip);
                     
                     // The feeding sequence waits for the food narration (clipLength plus 0.1 s)
                     // before the eat or noteat animation plays. clipLength is read when this timer
@@ -1133,7 +1133,7 @@ public class MainPanel:MonoBehaviour
                                         }
                                         
                                         Destroy(_foodModel);
-                                        UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                        ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                         _foodModel = null;
                                         _isFoodEats = false;
                                         switchMenuItem(CardTypes.FootEats,false);
@@ -1145,7 +1145,7 @@ public class MainPanel:MonoBehaviour
                                     {
                                         Timing.Instance.AddTimingEvent("FoodEats",1f,()=>{
                                             Destroy(_foodModel);
-                                            UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                            ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                             _foodModel = null;
                                         },"3DAnimForTV");
                                     }
@@ -1159,7 +1159,7 @@ public class MainPanel:MonoBehaviour
                                             return;
                                         }
                                         Destroy(_foodModel);
-                                        UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                        ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                         _foodModel = null;
                                         _isFoodEats = false;
 
@@ -1183,7 +1183,7 @@ public class MainPanel:MonoBehaviour
                                             return;
                                         }
                                         Destroy(_foodModel);
-                                        UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                        ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                         _foodModel = null;
                                         _isFoodEats = false;
 
@@ -1202,7 +1202,7 @@ public class MainPanel:MonoBehaviour
                                             return;
                                         }
                                         Destroy(_foodModel);
-                                        UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                        ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                         _foodModel = null;
                                         _isFoodEats = false;
                                         switchMenuItem(CardTypes.FootEats,false);
@@ -1223,7 +1223,7 @@ public class MainPanel:MonoBehaviour
                                             return;
                                         }
                                         Destroy(_foodModel);
-                                        UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                        ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                         _foodModel = null;
                                         _isFoodEats = false;
                                         switchMenuItem(CardTypes.FootEats,false);
@@ -1283,7 +1283,7 @@ public class MainPanel:MonoBehaviour
 
                                             Timing.Instance.AddTimingEvent("FoodClear",1f,()=>{
                                                 Destroy(_foodModel);
-                                                UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                                ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                                 _foodModel = null;
                                             },"3DAnimForTV");
                                             },"3DAnimForTV");
@@ -1302,7 +1302,7 @@ public class MainPanel:MonoBehaviour
                                             return;
                                         }
                                         Destroy(_foodModel);
-                                        UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
+                                        ResourceManager.Instance.Unload(_foodBookCode + "/models/foods/" + _foodModelName);
                                         _foodModel = null;
                                         _isFoodEats = false;
                                         switchMenuItem(CardTypes.FootEats,false);
@@ -1443,7 +1443,7 @@ public class MainPanel:MonoBehaviour
                 initTextureInfo();
             }
 
-            UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Common/textureInfo",SoundType.PlayTip);
+            AudioManager.Instance.PlayAudio("Audio/Common/textureInfo",SoundType.PlayTip);
         }
         _isFirstShowFunc = true;
     }
@@ -1468,7 +1468,7 @@ public class MainPanel:MonoBehaviour
 
                     if(_scaleMen == null)
                     {
-                        UnitySingleton<ResourceManager>.Instance.Load(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men",(AssetBundle ab)=>{
+                        ResourceManager.Instance.Load(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men",(AssetBundle ab)=>{
                             _scaleMen = MyUtils.AddChild(ab.LoadAsset<GameObject>("men"),_model);
 
                             
@@ -1480,7 +1480,7 @@ public class MainPanel:MonoBehaviour
                         _scaleMen.SetActive(true);
                     }
 
-                    UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/OceanAnim/models/MenShow",SoundType.PlayBgSub,true);
+                    AudioManager.Instance.PlayAudio("Audio/OceanAnim/models/MenShow",SoundType.PlayBgSub,true);
                     
 
                     MenController menValue = CompareScale.GetMenValue(_animalModelName,_currAnimalType);
@@ -1524,7 +1524,7 @@ public class MainPanel:MonoBehaviour
                     
                     if(_scaleMen == null)
                     {
-                        UnitySingleton<ResourceManager>.Instance.Load(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men",(AssetBundle ab)=>{
+                        ResourceManager.Instance.Load(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men",(AssetBundle ab)=>{
                             _scaleMen = MyUtils.AddChild(ab.LoadAsset<GameObject>("men"),_model);
                         });
                         _scaleMen.AddComponent<CompareScaleMen>();
@@ -1559,7 +1559,7 @@ public class MainPanel:MonoBehaviour
                     break;
             }
 
-            UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Common/scale",SoundType.PlayTip);
+            AudioManager.Instance.PlayAudio("Audio/Common/scale",SoundType.PlayTip);
 
             // The comparison timer is grouped with the model timers, so resetModel cancels it
             // along with the rest.
@@ -1647,7 +1647,7 @@ public class MainPanel:MonoBehaviour
         List<Texture> list = new List<Texture>();
         while(currIndex < textureNumber)
         {
-            UnitySingleton<ResourceManager>.Instance.LocalLoad(folderPath + "/" + _animalModelName + "0" +currIndex + ".jpg",(WWW www)=>{
+            ResourceManager.Instance.LocalLoad(folderPath + "/" + _animalModelName + "0" +currIndex + ".jpg",(WWW www)=>{
                 list.Add(www.texture);
             });
             currIndex ++;
@@ -1668,7 +1668,7 @@ public class MainPanel:MonoBehaviour
     private IEnumerator loadBgTexture(string bgName,Action<Texture> callBack)
     {
         yield return null;
-        UnitySingleton<ResourceManager>.Instance.LocalLoad(bgName,(WWW www)=>{
+        ResourceManager.Instance.LocalLoad(bgName,(WWW www)=>{
             if(callBack != null)
             {
                 Log.Debug("Texture Load over!!!!!!");
@@ -1680,9 +1680,9 @@ public class MainPanel:MonoBehaviour
 
     public void onDestroy()
     {
-        UnitySingleton<ResourceManager>.Instance.Unload(UnitySingleton<ResourceManager>.Instance.CommonBookCode + "/audio/bg/bgsound");
+        ResourceManager.Instance.Unload(ResourceManager.Instance.CommonBookCode + "/audio/bg/bgsound");
         resetModel();
-        UnitySingleton<AudioManager>.Instance.StopAll();
+        AudioManager.Instance.StopAll();
         Transform menu = _modelPanel.transform.Find("Menu");
         Transform item = _modelPanel.transform.Find("Menu/item");
         
@@ -1715,7 +1715,7 @@ public class MainPanel:MonoBehaviour
                 Timing.Instance.RemoveTimingEvent("ComperaScaleCallBack");
                 _isScale = false;
                 Destroy(_scaleMen);
-                UnitySingleton<ResourceManager>.Instance.Unload(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men");
+                ResourceManager.Instance.Unload(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men");
                 _scaleMen = null;
                 
             }
@@ -1724,7 +1724,7 @@ public class MainPanel:MonoBehaviour
             // finished.
             _bg.GetComponent<RawImage>().texture = _bgTxture;
             _currBgPath = string.Empty;
-            UnitySingleton<AudioManager>.Instance.StopSingleSound(SoundType.PlayTip);
+            AudioManager.Instance.StopSingleSound(SoundType.PlayTip);
 
             _isShowMenu = false;
             

@@ -14,7 +14,7 @@ public class NewBehaviourScript : MonoBehaviour {
             }
         }
         Renderer renderer = GetComponent<Renderer>();
-        renderer.material.mainTexture = tex as Texture;
+        renderer.material.mainTexture = tex;
         tex.Play();//webcam渲染到这个webcamtexture上
     }
 }

@@ -12,10 +12,10 @@ public abstract class Singleton<T> where T : class, new() {
 
     public static T Instance {
         get {
-            if (Singleton<T>._instance == null) {
-                Singleton<T>._instance = new T();
+            if (_instance == null) {
+                _instance = new T();
             }
-            return Singleton<T>._instance;
+            return _instance;
         }
     }
 }

@@ -37,7 +37,7 @@ public class TextureInfo : MonoBehaviour
     void Awake()
     {
         _sp = transform.Find("sp");
-        transform.GetComponent<RectTransform>().sizeDelta = UnitySingleton<UIManager>.Instance.CS.referenceResolution;
+        transform.GetComponent<RectTransform>().sizeDelta = UIManager.Instance.CS.referenceResolution;
     }
 
     public void Init(string name,List<Texture> list)
@@ -86,7 +86,7 @@ public class TextureInfo : MonoBehaviour
                 go.SetNativeSize();
                 // Each cloned page sits one reference width to the right per index, so page i is
                 // at x = width * i.
-                go.transform.localPosition = new Vector3(UnitySingleton<UIManager>.Instance.CS.referenceResolution.x * i, 0, 0);
+                go.transform.localPosition = new Vector3(UIManager.Instance.CS.referenceResolution.x * i, 0, 0);
                 go.transform.localScale = Vector3.one*1.5f;
                 _spList.Add(go);
             }
@@ -138,7 +138,7 @@ public class TextureInfo : MonoBehaviour
                 _currIndex++;            
                 _currIndex = _currIndex >= _maxIndex ? _maxIndex : _currIndex;
                 _isMove = true;
-                UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Common/nextPage", SoundType.PlayTip, false);
+                AudioManager.Instance.PlayAudio("Audio/Common/nextPage", SoundType.PlayTip, false);
             }
         }
         else
@@ -185,14 +185,14 @@ public class TextureInfo : MonoBehaviour
         _isMove = true;
         _isSelf = false;
         _switchSelfTimer = Time.time;
-        UnitySingleton<AudioManager>.Instance.PlayAudio("Audio/Common/nextPage", SoundType.PlayTip, false);
+        AudioManager.Instance.PlayAudio("Audio/Common/nextPage", SoundType.PlayTip, false);
     }
 
     private void moveSp(Vector3 pos)
     {
         // The strip moves opposite to the page position at two screen widths per second, so a
         // one-page move takes about half a second.
-        _sp.transform.localPosition = Vector3.MoveTowards(_sp.transform.localPosition, -pos, UnitySingleton<UIManager>.Instance.CS.referenceResolution.x * 2 * Time.deltaTime);
+        _sp.transform.localPosition = Vector3.MoveTowards(_sp.transform.localPosition, -pos, UIManager.Instance.CS.referenceResolution.x * 2 * Time.deltaTime);
         if (Math.Abs(-pos.x - _sp.transform.localPosition.x) <= 0.1f)
         {
             _isMove = false;
