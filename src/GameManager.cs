@@ -26,8 +26,7 @@ public class GameManager : MonoBehaviour {
     }
 
     void Start() {
-        // -1 is Unity's SleepTimeout.NeverSleep, keeping the screen on while cards are scanned.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Init();
         this.gameObject.AddComponent<InitGame>();
     }

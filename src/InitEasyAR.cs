@@ -39,8 +39,7 @@ public class InitEasyAR : MonoBehaviour
         ARBuilder.Instance.InitializeEasyAR(key);
         ARBuilder.Instance.EasyBuild();
         Init(path, isJsonString);
-        //屏幕休眠时间：-1表示不会休眠
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
 	public void Init(string path, bool isJsonString)

@@ -32,6 +32,11 @@ namespace UnityEngine
         public static int height { get { return 1080; } }
     }
 
+    public sealed class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public static class Application
     {
         private static string _dataPath;
