@@ -7,7 +7,7 @@ public class GameManager : MonoBehaviour {
     public bool DebugMode = true;
     [HideInInspector]
     public string CurrBookCode = "2200000000000";
-    public bool isShowUIBtn = default(bool);
+    public bool isShowUIBtn;
 
     private MainPanel _mPanel;
     private bool isFirstEnter = true;

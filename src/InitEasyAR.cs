@@ -75,9 +75,7 @@ public class InitEasyAR : MonoBehaviour
     private void LoadTargetByJsonString(string json)
     {
 
-        List<EasyAR.ImageTarget> _targetList = new List<ImageTarget>();
-
-        _targetList = EasyAR.ImageTargetBaseBehaviour.LoadListFromJsonString(json, StorageType.Assets);
+        List<EasyAR.ImageTarget> _targetList = EasyAR.ImageTargetBaseBehaviour.LoadListFromJsonString(json, StorageType.Assets);
 
         _totalTargetList.AddRange(_targetList);
 
@@ -99,9 +97,7 @@ public class InitEasyAR : MonoBehaviour
 		// directory, and every .json file below it is loaded, subfolders included.
 		if (path.EndsWith(".json"))
 		{
-			List<ImageTarget> _targetList = new List<ImageTarget>();
-
-            _targetList = ImageTargetBaseBehaviour.LoadListFromJsonFile(path, StorageType.Assets);
+			List<ImageTarget> _targetList = ImageTargetBaseBehaviour.LoadListFromJsonFile(path, StorageType.Assets);
 
 			_totalTargetList.AddRange(_targetList);
 		}
@@ -111,9 +107,7 @@ public class InitEasyAR : MonoBehaviour
 
 			for (int i = 0; i < _jsonFileArr.Length; i++)
 			{
-				List<ImageTarget> _targetList = new List<ImageTarget>();
-
-				_targetList = ImageTargetBaseBehaviour.LoadListFromJsonFile(_jsonFileArr[i], StorageType.Assets);
+				List<ImageTarget> _targetList = ImageTargetBaseBehaviour.LoadListFromJsonFile(_jsonFileArr[i], StorageType.Assets);
 
 				_totalTargetList.AddRange(_targetList);
 			}
@@ -137,7 +131,7 @@ public class InitEasyAR : MonoBehaviour
         Debug.Log(total);
         _ARTracker = FindObjectOfType<EasyAR.ImageTrackerBehaviour>();
 
-        foreach (ImageTarget imageTarget in _totalTargetList.Where(t => t.IsValid).OfType<ImageTarget>())
+        foreach (ImageTarget imageTarget in _totalTargetList.Where(t => t.IsValid))
 		{
 			EasyImageTarget easyImageTarget;
 			CreatTarget(imageTarget.Name,out easyImageTarget);
