@@ -17,8 +17,8 @@ public class AnimConfig
     public Vector3 Rotation;//旋转角度
     public float Scale;//缩放比例
     public string[] FoodsEat;//食物喜好;
-    public int TextureNumber;//拥有多少个动作的宽度
-    public int GuidUpFromNumber;//启动第几个last的static
+    public int TextureNumber;//number of gallery pictures
+    public int GrowUpFormNumber;//number of growth stages
 }
 /// <summary>
 /// Singleton that holds every table and is filled by InitAllConfig. All five animal tables share
@@ -146,11 +146,11 @@ public class ConfigManager
 				continue;
 			}
 			int i = 0;
-			string[] rate = line_text.Split(',');
+			string[] cells = line_text.Split(',');
 			FoodConfig foodConfig = new FoodConfig ();
-			foodConfig.Id = rate [i++];
-			foodConfig.Name = rate [i++];
-			foodConfig.Cname = rate [i++];
+			foodConfig.Id = cells [i++];
+			foodConfig.Name = cells [i++];
+			foodConfig.Cname = cells [i++];
 			// Add throws ArgumentException on a repeated ID or name, so both columns must be
 			// unique within the table.
 			_foodByIdList.Add (foodConfig.Id, foodConfig);
@@ -178,12 +178,12 @@ public class ConfigManager
                 continue;
             }
             int i = 0;
-            string[] rate = line_text.Split(',');
+            string[] cells = line_text.Split(',');
             AnimConfig modelData = new AnimConfig();
-            modelData.Id = rate[i++];
-            modelData.Name = rate[i++];
-            modelData.Cname = rate[i++];
-            string posString = rate[i++];
+            modelData.Id = cells[i++];
+            modelData.Name = cells[i++];
+            modelData.Cname = cells[i++];
+            string posString = cells[i++];
             // An empty cell leaves Pos at Vector3.zero. Otherwise the cell holds three
             // '|'-separated floats, so "0|1.5|-2" gives (0, 1.5, -2), and fewer than three parts
             // throws. float.Parse follows the current culture, so the decimal separator depends on
@@ -193,7 +193,7 @@ public class ConfigManager
                 string[] posArrayString = posString.Split('|');
                 modelData.Pos = new Vector3(float.Parse(posArrayString[0]), float.Parse(posArrayString[1]), float.Parse(posArrayString[2]));
             }
-            string rotationString = rate[i++];
+            string rotationString = cells[i++];
             // Same format as Pos. An empty cell gives Vector3.zero.
             if (!string.IsNullOrEmpty(rotationString))
             {
@@ -205,11 +205,11 @@ public class ConfigManager
                 modelData.Rotation = Vector3.zero;
             }
             // Scale has no default, so an empty cell throws FormatException.
-            modelData.Scale = float.Parse(rate[i++]);
+            modelData.Scale = float.Parse(cells[i++]);
             // "1|4" gives {"1","4"}. An empty cell gives one empty entry, never an empty array.
             // Entries are not checked against the food table.
-            modelData.FoodsEat = rate[i++].Split('|');
-            modelData.Ename = rate[i++];
+            modelData.FoodsEat = cells[i++].Split('|');
+            modelData.Ename = cells[i++];
             modelData.TextureNumber = 3;
             modelData.Type = "OceanAnim";
             // The name and ID keys span all animal tables, so a name or ID reused in another table
@@ -222,7 +222,7 @@ public class ConfigManager
     }
 
     /// <summary>
-    /// Same layout as the ocean table, except the seventh column is the integer GuidUpFromNumber.
+    /// Same layout as the ocean table, except the seventh column is the integer GrowUpFormNumber.
     /// FoodsEat stays null for insects.
     /// </summary>
     private void initInsectAnimData()
@@ -241,18 +241,18 @@ public class ConfigManager
                 continue;
             }
             int i = 0;
-            string[] rate = line_text.Split(',');
+            string[] cells = line_text.Split(',');
             AnimConfig modelData = new AnimConfig();
-            modelData.Id = rate[i++];
-            modelData.Name = rate[i++];
-            modelData.Cname = rate[i++];
-            string posString = rate[i++];
+            modelData.Id = cells[i++];
+            modelData.Name = cells[i++];
+            modelData.Cname = cells[i++];
+            string posString = cells[i++];
             if (!string.IsNullOrEmpty(posString))
             {
                 string[] posArrayString = posString.Split('|');
                 modelData.Pos = new Vector3(float.Parse(posArrayString[0]), float.Parse(posArrayString[1]), float.Parse(posArrayString[2]));
             }
-            string rotationString = rate[i++];
+            string rotationString = cells[i++];
             if (!string.IsNullOrEmpty(rotationString))
             {
                 string[] posArrayRotation = rotationString.Split('|');
@@ -262,10 +262,10 @@ public class ConfigManager
             {
                 modelData.Rotation = Vector3.zero;
             }
-            modelData.Scale = float.Parse(rate[i++]);
+            modelData.Scale = float.Parse(cells[i++]);
             // int.Parse throws on an empty or non-integer cell.
-            modelData.GuidUpFromNumber = int.Parse (rate [i++]);
-            modelData.Ename = rate[i++];
+            modelData.GrowUpFormNumber = int.Parse (cells [i++]);
+            modelData.Ename = cells[i++];
             modelData.TextureNumber = 3;
             modelData.Type = "InsectAnim";
             _modelList.Add(modelData.Name, modelData);
@@ -290,18 +290,18 @@ public class ConfigManager
                 continue;
             }
             int i = 0;
-            string[] rate = line_text.Split(',');
+            string[] cells = line_text.Split(',');
             AnimConfig modelData = new AnimConfig();
-            modelData.Id = rate[i++];
-            modelData.Name = rate[i++];
-            modelData.Cname = rate[i++];
-            string posString = rate[i++];
+            modelData.Id = cells[i++];
+            modelData.Name = cells[i++];
+            modelData.Cname = cells[i++];
+            string posString = cells[i++];
             if (!string.IsNullOrEmpty(posString))
             {
                 string[] posArrayString = posString.Split('|');
                 modelData.Pos = new Vector3(float.Parse(posArrayString[0]), float.Parse(posArrayString[1]), float.Parse(posArrayString[2]));
             }
-            string rotationString = rate[i++];
+            string rotationString = cells[i++];
             if (!string.IsNullOrEmpty(rotationString))
             {
                 string[] posArrayRotation = rotationString.Split('|');
@@ -311,9 +311,9 @@ public class ConfigManager
             {
                 modelData.Rotation = Vector3.zero;
             }
-            modelData.Scale = float.Parse(rate[i++]);
-            modelData.FoodsEat = rate[i++].Split('|');
-            modelData.Ename = rate[i++];
+            modelData.Scale = float.Parse(cells[i++]);
+            modelData.FoodsEat = cells[i++].Split('|');
+            modelData.Ename = cells[i++];
             modelData.TextureNumber = 3;
             modelData.Type = "SkyAnim";
             _modelList.Add(modelData.Name, modelData);
@@ -338,18 +338,18 @@ public class ConfigManager
                 continue;
             }
             int i = 0;
-            string[] rate = line_text.Split(',');
+            string[] cells = line_text.Split(',');
             AnimConfig modelData = new AnimConfig();
-            modelData.Id = rate[i++];
-            modelData.Name = rate[i++];
-            modelData.Cname = rate[i++];
-            string posString = rate[i++];
+            modelData.Id = cells[i++];
+            modelData.Name = cells[i++];
+            modelData.Cname = cells[i++];
+            string posString = cells[i++];
             if (!string.IsNullOrEmpty(posString))
             {
                 string[] posArrayString = posString.Split('|');
                 modelData.Pos = new Vector3(float.Parse(posArrayString[0]), float.Parse(posArrayString[1]), float.Parse(posArrayString[2]));
             }
-            string rotationString = rate[i++];
+            string rotationString = cells[i++];
             if (!string.IsNullOrEmpty(rotationString))
             {
                 string[] posArrayRotation = rotationString.Split('|');
@@ -359,9 +359,9 @@ public class ConfigManager
             {
                 modelData.Rotation = Vector3.zero;
             }
-            modelData.Scale = float.Parse(rate[i++]);
-            modelData.FoodsEat = rate[i++].Split('|');
-            modelData.Ename = rate[i++];
+            modelData.Scale = float.Parse(cells[i++]);
+            modelData.FoodsEat = cells[i++].Split('|');
+            modelData.Ename = cells[i++];
             modelData.TextureNumber = 3;
             modelData.Type = "LandAnim";
             _modelList.Add(modelData.Name, modelData);
@@ -390,18 +390,18 @@ public class ConfigManager
                 continue;
             }
             int i = 0;
-            string[] rate = line_text.Split(',');
+            string[] cells = line_text.Split(',');
             AnimConfig modelData = new AnimConfig();
-            modelData.Id = rate[i++];
-            modelData.Name = rate[i++];
-            modelData.Cname = rate[i++];
-            string posString = rate[i++];
+            modelData.Id = cells[i++];
+            modelData.Name = cells[i++];
+            modelData.Cname = cells[i++];
+            string posString = cells[i++];
             if (!string.IsNullOrEmpty(posString))
             {
                 string[] posArrayString = posString.Split('|');
                 modelData.Pos = new Vector3(float.Parse(posArrayString[0]), float.Parse(posArrayString[1]), float.Parse(posArrayString[2]));
             }
-            string rotationString = rate[i++];
+            string rotationString = cells[i++];
             if (!string.IsNullOrEmpty(rotationString))
             {
                 string[] posArrayRotation = rotationString.Split('|');
@@ -411,8 +411,8 @@ public class ConfigManager
             {
                 modelData.Rotation = Vector3.zero;
             }
-            modelData.Scale = float.Parse(rate[i++]);
-            modelData.Ename = rate[i++];
+            modelData.Scale = float.Parse(cells[i++]);
+            modelData.Ename = cells[i++];
             modelData.TextureNumber =1;
             modelData.Type = "DinosoursAnim";
             _modelList.Add(modelData.Name, modelData);
@@ -441,10 +441,9 @@ public class ConfigManager
                 continue;
             }
             int i = 0;
-            string[] rate = line_text.Split(',');
-            AnimConfig modelData = new AnimConfig();
-            string Id = rate [i++];
-            string Name = rate [i++];
+            string[] cells = line_text.Split(',');
+            string Id = cells [i++];
+            string Name = cells [i++];
             _groupOne.Add (Id, Name);
         }
     }

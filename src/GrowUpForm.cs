@@ -54,7 +54,7 @@ public class GrowUpForm : MonoBehaviour
         resetSp();
         _textureList = list;
         _currAnimModelName = name;
-        _growUpNum = ConfigManager.Instance.GetModelConfigure(name).GuidUpFromNumber;
+        _growUpNum = ConfigManager.Instance.GetModelConfigure(name).GrowUpFormNumber;
         if (_growUpNum == 3)
         {
             _window.transform.Find("TypeOne").gameObject.SetActive(false);

@@ -53,7 +53,7 @@ public class MainPanel:MonoBehaviour
     private bool _isFoodEats = false;
     private bool _isTextureInfo = false;
     private bool _isScale = false;
-    private bool _isGuidUpForm = false;
+    private bool _isGrowUpForm = false;
 
     private bool _isFirstShowFunc = false;
     private bool _isIntroduceOver = false;
@@ -256,7 +256,7 @@ public class MainPanel:MonoBehaviour
 
         // Any running feature, narration, guide panel or spoken hint keeps resetting _guidTimer,
         // so idle timing starts only when all of them are finished.
-        if(_isFoodEats == true || _isTextureInfo == true || _isGuidUpForm == true || _isIntroduceOver == true || _guidPanel.activeSelf == true || _isPlayingAutoGuide == true)
+        if(_isFoodEats == true || _isTextureInfo == true || _isGrowUpForm == true || _isIntroduceOver == true || _guidPanel.activeSelf == true || _isPlayingAutoGuide == true)
         {
             _guidTimer = Time.time;
         }
@@ -911,7 +911,7 @@ public class MainPanel:MonoBehaviour
         switchMenuItem(CardTypes.None,false);
         _isFoodEats = false;
         _isTextureInfo = false;
-        _isGuidUpForm = false;
+        _isGrowUpForm = false;
         _isPageNext = false;
 
         _eatWrong = 0;
@@ -1589,13 +1589,13 @@ public class MainPanel:MonoBehaviour
     /// </summary>
     private void growUp_Form()
     {
-        if(_isGuidUpForm)
+        if(_isGrowUpForm)
         {
             return;
         }
         if(_animalModel != null)
         {
-            _isGuidUpForm = true;
+            _isGrowUpForm = true;
             _isPageNext = true;
             
             Action initGrowUpForm = ()=>{
@@ -1608,7 +1608,7 @@ public class MainPanel:MonoBehaviour
                         _growUpForm.gameObject.SetActive(true);
                     }
                     _growUpForm.MoveOverCallBack = ()=>{
-                        _isGuidUpForm = false;
+                        _isGrowUpForm = false;
                         _isPageNext = false;
                         switchMenuItem(CardTypes.GrowUpForm,false);
                     };
@@ -1617,7 +1617,7 @@ public class MainPanel:MonoBehaviour
 
             if(_growUpFormList == null)
             {
-                StartCoroutine(loadTextureList(_currAnimalBookCode + "/Texture/GrowUpForm/" + _animalModelName,ConfigManager.Instance.GetModelConfigure(_animalModelName).GuidUpFromNumber,(List<Texture> textureList)=>{
+                StartCoroutine(loadTextureList(_currAnimalBookCode + "/Texture/GrowUpForm/" + _animalModelName,ConfigManager.Instance.GetModelConfigure(_animalModelName).GrowUpFormNumber,(List<Texture> textureList)=>{
                     _growUpFormList = textureList;
 
                     _growUpForm.gameObject.SetActive(true);

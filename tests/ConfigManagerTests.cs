@@ -69,7 +69,7 @@ public class ConfigManagerTests : IDisposable
     {
         AnimConfig insect = ConfigManager.Instance.GetModelConfigure("hudie");
         Assert.Equal("InsectAnim", insect.Type);
-        Assert.Equal(4, insect.GuidUpFromNumber);
+        Assert.Equal(4, insect.GrowUpFormNumber);
         Assert.Equal("Butterfly", insect.Ename);
         Assert.Null(insect.FoodsEat);
     }
