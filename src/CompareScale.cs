@@ -9,7 +9,7 @@ public static class CompareScale
     /// <summary>
     /// Per-model yaw tables. Every entry within a table has the same value.
     /// </summary>
-    static Dictionary<string, int> OceanModelRoation = new Dictionary<string, int> {
+    static Dictionary<string, int> OceanModelRotation = new Dictionary<string, int> {
         {"ankang",270},
         {"baofangfu",270},
         {"dabaisha",270},
@@ -31,7 +31,7 @@ public static class CompareScale
         {"yewenyinjiao",270},
         {"zhangyu",270}
     };
-    static Dictionary<string, int> DinoModelRoation = new Dictionary<string, int> {
+    static Dictionary<string, int> DinoModelRotation = new Dictionary<string, int> {
         {"aidemengdunlong",-40},
         {"bawanglong",-40},
         {"fuzhilong",-40},

@@ -134,14 +134,14 @@ public class InitEasyAR : MonoBehaviour
         foreach (ImageTarget imageTarget in _totalTargetList.Where(t => t.IsValid))
 		{
 			EasyImageTarget easyImageTarget;
-			CreatTarget(imageTarget.Name,out easyImageTarget);
+			CreateTarget(imageTarget.Name,out easyImageTarget);
 			easyImageTarget.Bind(_ARTracker);
             easyImageTarget.SetupWithTarget(imageTarget);          // 此处设置这个对象上展示的目标
 
 		}
 	}
 
-	private void CreatTarget(string targetName,out EasyImageTarget targetBehaviour)
+	private void CreateTarget(string targetName,out EasyImageTarget targetBehaviour)
 	{
 		// 先为每个目标图像识别创建一个子节点
 		GameObject easyImageTarget = new GameObject(targetName);

@@ -76,7 +76,7 @@ public class MainPanel:MonoBehaviour
     
     private Action _switchMenu;
 
-    private Texture _bgTxture;
+    private Texture _bgTexture;
 
     private int _eatWrong = 0;
 
@@ -115,7 +115,7 @@ public class MainPanel:MonoBehaviour
     public void InitMain()
     {
         StartCoroutine(loadBgTexture(ResourceManager.Instance.CommonBookCode + "/Texture/BG/bg.png",(Texture texture)=>{
-            _bgTxture = texture;
+            _bgTexture = texture;
         }));
     }
 
@@ -415,17 +415,17 @@ public class MainPanel:MonoBehaviour
         {
 
             Timing.Instance.RemoveTimingEvent("NoTouchTip");
-            Timing.Instance.RemoveTimingEvent("auidoGuide");
+            Timing.Instance.RemoveTimingEvent("audioGuide");
             Timing.Instance.AddTimingEvent("NoTouchTip",15f,()=>{
                 
                 // The int Random.Range excludes 4, so the clip is guide2 or guide3.
-                int auidoIndex = UnityEngine.Random.Range(2,4);
+                int audioIndex = UnityEngine.Random.Range(2,4);
 
                 _isPlayingAutoGuide = true;
 
                 // When a hint ends the chain restarts: 15 s of quiet, then another hint, until the
                 // timers are removed. _isPlayingAutoGuide is never cleared here.
-                Timing.Instance.AddTimingEvent("auidoGuide",AudioManager.Instance.PlayAudio(Resources.Load<AudioClip>("Audio/Common/guide" + auidoIndex),SoundType.PlayOtherSound),()=>{
+                Timing.Instance.AddTimingEvent("audioGuide",AudioManager.Instance.PlayAudio(Resources.Load<AudioClip>("Audio/Common/guide" + audioIndex),SoundType.PlayOtherSound),()=>{
 
                     addNoTouchTips();
 
@@ -874,7 +874,7 @@ public class MainPanel:MonoBehaviour
         }
         if(_scaleMen != null)
         {
-            Timing.Instance.RemoveTimingEvent("ComperaScaleCallBack");
+            Timing.Instance.RemoveTimingEvent("CompareScaleCallBack");
             // Sets _isScale false and removes the comparison figure at once when the last card was
             // an animal card and the animal is not an ocean animal; otherwise the figure plays its
             // exit first and is removed in the callback.
@@ -1563,7 +1563,7 @@ public class MainPanel:MonoBehaviour
 
             // The comparison timer is grouped with the model timers, so resetModel cancels it
             // along with the rest.
-            Timing.Instance.AddTimingEvent("ComperaScaleCallBack",15,()=>{
+            Timing.Instance.AddTimingEvent("CompareScaleCallBack",15,()=>{
                 if(_scaleMen != null)
                 {
                     //该镜头对比完成，将要被隐藏;
@@ -1712,7 +1712,7 @@ public class MainPanel:MonoBehaviour
 
             if(_scaleMen != null)
             {
-                Timing.Instance.RemoveTimingEvent("ComperaScaleCallBack");
+                Timing.Instance.RemoveTimingEvent("CompareScaleCallBack");
                 _isScale = false;
                 Destroy(_scaleMen);
                 ResourceManager.Instance.Unload(_foodBookCode + "/models/" + ConfigManager.Instance.GetModelConfigure(_animalModelName).Type.ToLower() + "/men");
@@ -1722,7 +1722,7 @@ public class MainPanel:MonoBehaviour
             resetModel();
             // Shows the shared backdrop loaded in InitMain; it is null until that load has
             // finished.
-            _bg.GetComponent<RawImage>().texture = _bgTxture;
+            _bg.GetComponent<RawImage>().texture = _bgTexture;
             _currBgPath = string.Empty;
             AudioManager.Instance.StopSingleSound(SoundType.PlayTip);
 
