@@ -1102,7 +1102,7 @@ public class MainPanel:MonoBehaviour
                     
                     // The feeding sequence waits for the food narration (clipLength plus 0.1 s)
                     // before the eat or noteat animation plays. clipLength is read when this timer
-                    // is added, so a cut made at 1213 first still takes effect.
+                    // is added, so the cut made below while an animation plays still takes effect.
                     _foodEatEvent = ()=>{
                         Timing.Instance.AddTimingEvent("AnimFoodEats",clipLength + 0.1f,()=>{
                             
